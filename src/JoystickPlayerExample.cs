@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Joystick Vertical drives world forward (z) and Horizontal drives x. VelocityChange ignores the
+/// body's mass.
+/// </summary>
+public class JoystickPlayerExample : MonoBehaviour
+{
+    public float speed;
+    public VariableJoystick variableJoystick;
+    public Rigidbody rb;
+
+    public void FixedUpdate()
+    {
+        Vector3 direction = Vector3.forward * variableJoystick.Vertical + Vector3.right * variableJoystick.Horizontal;
+        rb.AddForce(direction * speed * Time.fixedDeltaTime, ForceMode.VelocityChange);
+    }
+}
