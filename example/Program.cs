@@ -21,10 +21,18 @@ public static class Host
         string line;
         while ((line = Console.ReadLine()) != null)
         {
-            string answer = Run(line);
-            if (answer != "")
+            // As in Unity, a script's error is reported and the game goes on.
+            try
             {
-                Console.WriteLine(answer);
+                string answer = Run(line);
+                if (answer != "")
+                {
+                    Console.WriteLine(answer);
+                }
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine((e.InnerException ?? e).Message);
             }
         }
     }
