@@ -56,6 +56,10 @@ public static class Host
         {
             return string.Join("\n", Scenes.Objects().Where(g => g.activeInHierarchy && Value(g) != null).Select(g => g.name + ": " + Value(g)));
         }
+        if (!new[] { "show", "touch", "release", "send", "toggle", "active", "hit" }.Contains(w[0]))
+        {
+            return "unknown command: " + line;
+        }
         GameObject o = w.Count > 1 ? Scenes.Find(w[1]) : null;
         if (w.Count > 1 && !o)
         {
@@ -104,7 +108,7 @@ public static class Host
                 GameObject other = Scenes.Find(w[2]);
                 if (!other || o.GetComponent<Collider2D>() == null || other.GetComponent<Collider2D>() == null)
                 {
-                    return "no collider named " + w[2];
+                    return "no two colliders named " + w[1] + " and " + w[2];
                 }
                 Collider2D a = o.GetComponent<Collider2D>(), b = other.GetComponent<Collider2D>();
                 if (a.isTrigger || b.isTrigger)

@@ -311,6 +311,7 @@ namespace UnityEngine
                     Remove(child.gameObject);
                 }
                 all.Remove(g);
+                g.components.ForEach(k => k.destroyed = true);
             }
             o.destroyed = true;
         }

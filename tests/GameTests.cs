@@ -166,6 +166,8 @@ public class GameTests : SceneTest
         Scenes.Monster.GetComponent<BasicChase>().life = 1;
         Vector3 view = Camera.main.WorldToViewportPoint(NextMonster().transform.position);
         Assert.True(view.x < -0.09f || view.x > 1.09f || view.y < -0.09f || view.y > 1.09f);
+        Run("frames 120");
+        Assert.Equal(3, Find("Spawner").transform.childCount);
 
         Assert.Equal(10, ClearWave());
         Assert.True(Get<Animator>("Wave").enabled);
