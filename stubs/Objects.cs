@@ -53,14 +53,14 @@ namespace UnityEngine
         }
 
         // Takes effect at the end of the frame.
-        public static void Destroy(Object obj)
+        public static void Destroy(GameObject obj)
         {
             Engine.pending.Add(obj);
         }
 
-        public static void DontDestroyOnLoad(Object obj)
+        public static void DontDestroyOnLoad(GameObject obj)
         {
-            ((GameObject)obj).kept = true;
+            obj.kept = true;
         }
     }
 
@@ -249,7 +249,7 @@ namespace UnityEngine
     public static class Engine
     {
         internal static readonly List<GameObject> all = new List<GameObject>();
-        internal static readonly List<Object> pending = new List<Object>();
+        internal static readonly List<GameObject> pending = new List<GameObject>();
 
         internal static IEnumerable<MonoBehaviour> Scripts(GameObject root)
         {
@@ -290,30 +290,27 @@ namespace UnityEngine
                     if (body3 != null) g.transform.position += body3.velocity * Time.deltaTime;
                 }
             }
-            foreach (Object o in pending.ToList())
+            foreach (GameObject g in pending.ToList())
             {
-                Remove(o);
+                Remove(g);
             }
             pending.Clear();
         }
 
-        internal static void Remove(Object o)
+        internal static void Remove(GameObject g)
         {
-            if (o is Component c)
+            if (g.destroyed)
             {
-                c.gameObject.components.Remove(c);
+                return;
             }
-            else if (o is GameObject g && !g.destroyed)
+            g.transform.parent?.children.Remove(g.transform);
+            foreach (Transform child in g.transform.children.ToList())
             {
-                g.transform.parent?.children.Remove(g.transform);
-                foreach (Transform child in g.transform.children.ToList())
-                {
-                    Remove(child.gameObject);
-                }
-                all.Remove(g);
-                g.components.ForEach(k => k.destroyed = true);
+                Remove(child.gameObject);
             }
-            o.destroyed = true;
+            all.Remove(g);
+            g.destroyed = true;
+            g.components.ForEach(c => c.destroyed = true);
         }
     }
 }
