@@ -226,6 +226,7 @@ public class GameTests : SceneTest
     {
         PlayerPrefs.SetInt("AutoShoot", -1);
         StartGame();
+        Scenes.Monster.GetComponent<BasicChase>().ChanceLoot = 0;
         NextMonster();
         Run("frames 40");
         Assert.Equal(2, Find("Spawner").transform.childCount);
