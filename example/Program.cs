@@ -110,6 +110,7 @@ public static class Host
                 {
                     return "no two colliders named " + w[1] + " and " + w[2];
                 }
+                Engine.StartNew();
                 Collider2D a = o.GetComponent<Collider2D>(), b = other.GetComponent<Collider2D>();
                 if (a.isTrigger || b.isTrigger)
                 {

@@ -256,14 +256,16 @@ namespace UnityEngine
             return root.components.OfType<MonoBehaviour>().Concat(root.transform.children.SelectMany(c => Scripts(c.gameObject)));
         }
 
-        public static void Frame(float seconds)
+        static bool Runs(MonoBehaviour b)
         {
-            Time.deltaTime = seconds * Time.timeScale;
-            var live = all.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
-            Func<MonoBehaviour, bool> runs = b => b.enabled && b.gameObject.activeInHierarchy;
-            foreach (MonoBehaviour b in live.Where(b => !b.started))
+            return b.enabled && b.gameObject.activeInHierarchy;
+        }
+
+        // Starts the scripts that run and have not started; each frame begins with it, and so do contacts.
+        public static void StartNew()
+        {
+            foreach (MonoBehaviour b in all.SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => !b.started && Runs(b)).ToList())
             {
-                if (!runs(b)) continue;
                 b.started = true;
                 if (!b.awake)
                 {
@@ -272,15 +274,22 @@ namespace UnityEngine
                 }
                 b.Call("Start", null);
             }
-            foreach (MonoBehaviour b in live.Where(b => b.started))
+        }
+
+        public static void Frame(float seconds)
+        {
+            Time.deltaTime = seconds * Time.timeScale;
+            StartNew();
+            var live = all.SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.started).ToList();
+            foreach (MonoBehaviour b in live)
             {
-                if (runs(b)) b.Call("Update", null);
+                if (Runs(b)) b.Call("Update", null);
             }
             if (Time.timeScale > 0)
             {
-                foreach (MonoBehaviour b in live.Where(b => b.started))
+                foreach (MonoBehaviour b in live)
                 {
-                    if (runs(b)) b.Call("FixedUpdate", null);
+                    if (Runs(b)) b.Call("FixedUpdate", null);
                 }
                 foreach (GameObject g in all.Where(g => g.activeInHierarchy))
                 {
