@@ -20,8 +20,6 @@ public class GameTests : SceneTest
         {
             Run("frames 1");
         }
-        // Contacts come in the frame after it appears, once its Start has run.
-        Run("frames 1");
         return Find("Spawner").transform.GetChild(0).gameObject;
     }
 
@@ -35,7 +33,7 @@ public class GameTests : SceneTest
     static void Pickup(Bonus.Type type)
     {
         Object.Instantiate(Scenes.Monster.GetComponent<BasicChase>().Bonus[(int)type]);
-        Run("frames 1", "hit " + type + "(Clone) Tank", "frames 1");
+        Run("hit " + type + "(Clone) Tank", "frames 1");
         Assert.Equal(0, Count(type + "(Clone)"));
     }
 
@@ -49,7 +47,6 @@ public class GameTests : SceneTest
             Assert.True(spawner.transform.childCount <= MainVar.MonsterMax);
             if (spawner.transform.childCount > 0)
             {
-                Run("frames 1");
                 ShootMonster();
                 killed++;
             }
