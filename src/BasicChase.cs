@@ -15,6 +15,8 @@ public class BasicChase : MonoBehaviour
 
     public AudioClip[] soundList;
 
+    private bool dead;
+
     private void Start()
     {
         Speed = GameObject.Find("Spawner").GetComponent<Spawner>().MonsterSpeed;
@@ -65,7 +67,7 @@ public class BasicChase : MonoBehaviour
         SpawnBlood = Instantiate(Blood);
 
         SpawnBlood.transform.position = transform.position;
-        SpawnBlood.transform.rotation = new Quaternion(SpawnBlood.transform.rotation.x, SpawnBlood.transform.rotation.y, Random.Range(0f, 450f), SpawnBlood.transform.rotation.w);
+        SpawnBlood.transform.rotation = Quaternion.Euler(0f, 0f, Random.Range(0f, 360f));
 
         if (PlayerPrefs.GetInt("Sound") != 1)
         {
@@ -75,6 +77,12 @@ public class BasicChase : MonoBehaviour
 
     public void Kill()
     {
+        // Hits in the same step as the kill find the monster still there; it dies only once.
+        if (dead)
+        {
+            return;
+        }
+        dead = true;
         SpawnBlood();
         RandomBonus();
 

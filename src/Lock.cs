@@ -33,7 +33,7 @@ public class Lock : MonoBehaviour
         {
             PlayerPrefs.SetInt("Selected", 0);
 
-            TankUIList[PlayerPrefs.GetInt("Selected")].GetComponent<Image>().color = new Color(0, 154, 0);
+            TankUIList[PlayerPrefs.GetInt("Selected")].GetComponent<Image>().color = new Color32(0, 154, 0, 255);
             TankUIList[PlayerPrefs.GetInt("Selected")].GetComponent<Lock>().GunAnimator.enabled = true;
         }
         
@@ -49,14 +49,14 @@ public class Lock : MonoBehaviour
         {
             if (Unlock)
             {
-                gameObject.GetComponent<Image>().color = new Color(0, 154, 0);
+                gameObject.GetComponent<Image>().color = new Color32(0, 154, 0, 255);
                 GunAnimator.enabled = true;
             }
             else
             {
-                gameObject.GetComponent<Image>().color = new Color(154, 154, 154);
+                gameObject.GetComponent<Image>().color = new Color32(154, 154, 154, 255);
                 PlayerPrefs.SetInt("Selected", 0);
-                TankUIList[PlayerPrefs.GetInt("Selected")].GetComponent<Image>().color = new Color(0, 154, 0);
+                TankUIList[PlayerPrefs.GetInt("Selected")].GetComponent<Image>().color = new Color32(0, 154, 0, 255);
                 TankUIList[PlayerPrefs.GetInt("Selected")].GetComponent<Lock>().GunAnimator.enabled = true;
             }
         }
@@ -96,11 +96,11 @@ public class Lock : MonoBehaviour
         // Clear the highlight on the previously selected tank before changing "Selected", because
         // that index is read from PlayerPrefs.
         TankUIList[PlayerPrefs.GetInt("Selected")].GetComponent<Lock>().GunAnimator.enabled = false;
-        TankUIList[PlayerPrefs.GetInt("Selected")].GetComponent<Image>().color = new Color(154, 154, 154);
+        TankUIList[PlayerPrefs.GetInt("Selected")].GetComponent<Image>().color = new Color32(154, 154, 154, 255);
 
 
         PlayerPrefs.SetInt("Selected", Id);
-        gameObject.GetComponent<Image>().color = new Color(0, 154, 0);
+        gameObject.GetComponent<Image>().color = new Color32(0, 154, 0, 255);
         GunAnimator.enabled = true;
 
     }

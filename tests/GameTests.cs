@@ -195,14 +195,21 @@ public class GameTests : SceneTest
         ShootMonster();
         Assert.False(monster);
         Assert.Equal(1, Count("Blood(Clone)"));
+        Quaternion turn = Find("Blood(Clone)").transform.rotation;
+        Assert.Equal(1f, turn.z * turn.z + turn.w * turn.w, 3);
         Assert.Equal(1, Scenes.Objects().Count(g => g.GetComponent<Bonus>() != null));
         Assert.Equal(100, MainVar.Score);
         Assert.Equal(1, MainVar.MonsterKilled);
         Assert.Equal(0, MainVar.MonsterCount);
 
+        // A second bullet in the same step does not kill the dying monster again.
         NextMonster().GetComponent<BasicChase>().life = 1;
+        Object.Instantiate(MainVar.TankList[0].Bullet).name = "Second";
+        Run("hit Second Monster(Clone)");
         ShootMonster();
         Assert.Equal(1, Scenes.Objects().Count(g => g.GetComponent<Bonus>() != null));
+        Assert.Equal(200, MainVar.Score);
+        Assert.Equal(2, MainVar.MonsterKilled);
     }
 
     [Fact]

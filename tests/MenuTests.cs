@@ -84,9 +84,9 @@ public class MenuTests : SceneTest
         Run("send Tank1 Action");
         Assert.Equal(1, PlayerPrefs.GetInt("Selected"));
         Assert.True(Get<Lock>("Tank1").GunAnimator.enabled);
-        Assert.Equal(154f, Get<Image>("Tank1").color.g);
+        Assert.Equal(154 / 255f, Get<Image>("Tank1").color.g, 3);
         Assert.False(Get<Lock>("Tank0").GunAnimator.enabled);
-        Assert.Equal(154f, Get<Image>("Tank0").color.r);
+        Assert.Equal(154 / 255f, Get<Image>("Tank0").color.r, 3);
     }
 
     [Fact]
@@ -98,5 +98,6 @@ public class MenuTests : SceneTest
         Assert.Equal(0, PlayerPrefs.GetInt("Selected"));
         Assert.True(Get<Lock>("Tank0").GunAnimator.enabled);
         Assert.False(Get<Lock>("Tank2").GunAnimator.enabled);
+        Assert.Equal(154 / 255f, Get<Image>("Tank2").color.b, 3);
     }
 }
