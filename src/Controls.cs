@@ -32,22 +32,22 @@ public class Controls : MonoBehaviour
         // toggle's scene default.
         if (PlayerPrefs.GetInt("AutoShoot") != 0)
         {
-            AutoShootUI.isOn = PlayerPrefs.GetInt("AutoShoot") == 1 ? true : false;
+            AutoShootUI.isOn = PlayerPrefs.GetInt("AutoShoot") == 1;
         }
 
         if (PlayerPrefs.GetInt("Laser") != 0)
         {
-            LaserUI.isOn = PlayerPrefs.GetInt("Laser") == 1 ? true : false;
+            LaserUI.isOn = PlayerPrefs.GetInt("Laser") == 1;
         }
 
         if (PlayerPrefs.GetInt("Music") != 0)
         {
-            Music.isOn = PlayerPrefs.GetInt("Music") == 1 ? true : false;
+            Music.isOn = PlayerPrefs.GetInt("Music") == 1;
         }
 
         if (PlayerPrefs.GetInt("Sound") != 0)
         {
-            Sound.isOn = PlayerPrefs.GetInt("Sound") == 1 ? true : false;
+            Sound.isOn = PlayerPrefs.GetInt("Sound") == 1;
         }
 
 
@@ -88,8 +88,8 @@ public class Controls : MonoBehaviour
 
             if (Music.isOn)
             {
-                PlayerPrefs.SetInt("Music", 1)
-;            }
+                PlayerPrefs.SetInt("Music", 1);
+            }
             else
             {
                 PlayerPrefs.SetInt("Music", -1);
