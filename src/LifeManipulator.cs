@@ -127,11 +127,11 @@ public class LifeManipulator : MonoBehaviour
         // yet.
         if (Advertisement.IsReady("rewardedVideo") && CanRevive)
         {
-            ReviveButton.gameObject.SetActive(true);
+            ReviveButton.SetActive(true);
         }
         else
         {
-            ReviveButton.gameObject.SetActive(false);
+            ReviveButton.SetActive(false);
         }
         GetComponent<Trace>().BaseTank.SetActive(false);
         GetComponent<Trace>().Gun.SetActive(false);

@@ -12,9 +12,9 @@ public class Shoot : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        BulletDefaultPos = GameObject.Find("BulletDefaultPos").gameObject;
+        BulletDefaultPos = GameObject.Find("BulletDefaultPos");
         MainVar = GameObject.Find("Main Camera").GetComponent<Controls>().MainVar;
-        Main = GameObject.Find("Main Camera").gameObject;
+        Main = GameObject.Find("Main Camera");
     }
 
     // Update is called once per frame
@@ -26,7 +26,7 @@ public class Shoot : MonoBehaviour
     public void Shooting()
     {
         // The bullet prefab comes from the currently selected tank definition.
-        GameObject _bullet = (GameObject)Instantiate(MainVar.TankList[PlayerPrefs.GetInt("Selected")].Bullet);
+        GameObject _bullet = Instantiate(MainVar.TankList[PlayerPrefs.GetInt("Selected")].Bullet);
         _bullet.transform.position = BulletDefaultPos.transform.position;
         _bullet.transform.rotation = transform.rotation;
 

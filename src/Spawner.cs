@@ -58,7 +58,7 @@ public class Spawner : MonoBehaviour
 
                 if ((vector.x >= 1.1 && vector.x <= 1.5) || (vector.x <= -0.1 && vector.x >= -0.5) || (vector.y >= 1.1 && vector.y <= 1.5) || (vector.y <= -0.1 && vector.y >= -0.5))
                 {
-                    GameObject _monster = (GameObject)Instantiate(Monster);
+                    GameObject _monster = Instantiate(Monster);
                     _monster.transform.position = new Vector3(x, y, 1);
                     _monster.transform.parent = this.transform;
 

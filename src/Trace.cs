@@ -26,7 +26,7 @@ public class Trace : MonoBehaviour
         if(TraceTime <= 0)
         {
             TraceTime = 0.015f;
-            GameObject _trace = (GameObject)Instantiate(TraceObject);
+            GameObject _trace = Instantiate(TraceObject);
             _trace.transform.position = Gun.transform.position;
             // The mark takes the hull's rotation while sitting at the gun's position.
             _trace.transform.rotation = BaseTank.transform.rotation;
