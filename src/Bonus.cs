@@ -74,7 +74,7 @@ public class Bonus : MonoBehaviour
         // wave.
         GameObject Spawner = GameObject.Find("Spawner");
 
-        float Time = Spawner.GetComponent<Spawner>().SpawnTime;
+        float spawnTime = Spawner.GetComponent<Spawner>().SpawnTime;
         // SpawnTime is held at 10000 during the kills and restored from the saved value
         // afterwards.
         Spawner.GetComponent<Spawner>().SpawnTime = 10000;
@@ -98,7 +98,7 @@ public class Bonus : MonoBehaviour
 
             c++;
         }
-        Spawner.GetComponent<Spawner>().SpawnTime = Time;
+        Spawner.GetComponent<Spawner>().SpawnTime = spawnTime;
 
     }
 
